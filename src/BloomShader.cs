@@ -62,8 +62,8 @@ namespace Bloom
 
             highPass = Core.Scene.CreateShader("HighPass");
             highPass.CreateFromEffectFile("Shaders\\HighPass.fx");
-            // The setter below writes "threshold" while this writes "highPassThreshold", so the
-            // startup value and later changes go to differently named effect parameters.
+            // The setter below writes the same parameter, so the startup value and later changes
+            // reach the one HighPass.fx declares.
             highPass.SetEffectParamFloat("highPassThreshold", highPassThreshold);
 
             // gaussian blur
@@ -250,7 +250,7 @@ namespace Bloom
                 {
                     highPassThreshold = 1.0f;
                 }
-                highPass.SetEffectParamFloat("threshold", highPassThreshold);
+                highPass.SetEffectParamFloat("highPassThreshold", highPassThreshold);
             }
         }
 

@@ -36,11 +36,11 @@ namespace Bloom
         private static float cameraDistance = -10.0f;
 
         /// <summary>
-        /// Assumes the executable runs from a path containing "\bin\"; otherwise LastIndexOf
-        /// returns -1 and Substring throws at type initialisation.
+        /// The folder above the "bin" folder that the executable runs from, found with the
+        /// platform's directory separator.
         /// </summary>
         public static string BASE_PATH = System.Windows.Forms.Application.StartupPath.Substring(
-            0, System.Windows.Forms.Application.StartupPath.LastIndexOf("\\bin\\")
+            0, System.Windows.Forms.Application.StartupPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar)
         );
 
         private static bool DebugMode = false;
@@ -451,9 +451,8 @@ namespace Bloom
             Core.Scene.GetCamera().SetLookAt(pos.x, pos.y + 4f, pos.z);
 
 
-            // Runs every frame and overwrites doLoop, so Escape exits; it also assumes the window
-            // has not set doLoop to false in this frame.
-            doLoop = !Core.Input.IsKeyPressed(CONST_TV_KEY.TV_KEY_ESCAPE);
+            // Runs every frame: Escape ends the loop, and a close of the window stays in force.
+            doLoop = doLoop && !Core.Input.IsKeyPressed(CONST_TV_KEY.TV_KEY_ESCAPE);
         }
 
         /// <summary>
