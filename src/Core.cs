@@ -49,7 +49,7 @@ namespace Bloom {
                 Engine.Init3DWindowed(handle, true);
 
             // Default settings
-            Engine.SetAngleSystem(CONST_TV_ANGLE.TV_ANGLE_RADIAN);
+            Engine.SetAngleSystem(CONST_TV_ANGLE.TV_ANGLE_DEGREE);
             Engine.SetSearchDirectory(Path.Combine(Program.BASE_PATH, @"Media\"));
             Engine.DisplayFPS(true);
 
