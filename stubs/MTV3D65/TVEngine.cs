@@ -249,9 +249,14 @@ namespace MTV3D65
 
     public class TVGlobals
     {
+        /// <summary>
+        /// The texture of that name, or 0 when none was loaded under it.
+        /// </summary>
         public int GetTex(string name)
         {
-            return EngineState.Textures[name];
+            int texture;
+            EngineState.Textures.TryGetValue(name, out texture);
+            return texture;
         }
 
         public int GetMat(string name)

@@ -266,7 +266,7 @@ namespace MTV3D65
         /// <summary>
         /// While a surface is the target, 2D drawing goes to it and not to the screen.
         /// </summary>
-        public void StartRender(bool keepContents = false)
+        public void StartRender(bool clear = true)
         {
             EngineState.RenderingToSurface = true;
         }
