@@ -22,7 +22,7 @@ namespace Bloom
             Walking,
             Running
         }
-        private static AnimationStates currentState;
+        private static AnimationStates? currentState;
         private static TVLandscape terrain;
         private static TVMesh house;
         private static TVMesh water;
@@ -37,9 +37,11 @@ namespace Bloom
 
         /// <summary>
         /// The folder above the "bin" folder that the executable runs from, found with the
-        /// platform's directory separator.
+        /// platform's directory separator; the executable's own folder when its path has no "bin".
         /// </summary>
-        public static string BASE_PATH = System.Windows.Forms.Application.StartupPath.Substring(
+        public static string BASE_PATH = !System.Windows.Forms.Application.StartupPath.Contains(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar)
+            ? System.Windows.Forms.Application.StartupPath
+            : System.Windows.Forms.Application.StartupPath.Substring(
             0, System.Windows.Forms.Application.StartupPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar)
         );
 
@@ -158,9 +160,10 @@ namespace Bloom
                 Core.Scene.FinalizeShadows();
                 house.Render();
                 water.Render();
-                // The weapon is attached to the actor but never rendered directly, unlike the
-                // shield and cuirass.
+                // The actor does not draw what hangs on its bones, so each attached mesh is
+                // rendered after it.
                 player.Render(true);
+                weapon.Render();
                 shield.Render();
                 cuirass.Render();
 
@@ -283,9 +286,9 @@ namespace Bloom
             // Only the reflection surface gets a depth buffer (true).
             refractRS = Core.Scene.CreateRenderSurface(256, 256, false);
             water.AddFloor(Core.Globals.GetTex("WaterDUDV"), -5000, -5000, 5000, 5000, 30.0f, -50, -50);
-            // Water plane is at height 32 facing up; this plane is passed to the reflection and
+            // Water plane is at height 30 facing up; this plane is passed to the reflection and
             // must match the floor height given above.
-            waterPlane.Dist = -32;
+            waterPlane.Dist = -30;
             waterPlane.Normal = new TV_3DVECTOR(0, 1, 0);
             waterEffect.SetWaterReflection(water, reflectRS, refractRS, 0, waterPlane);
             water.SetPosition(2000, 0, 2000);
@@ -441,13 +444,12 @@ namespace Bloom
 
 
             TV_3DVECTOR camPos = Core.Maths.MoveAroundPoint(pos, cameraDistance, cameraAngleY, cameraAngleX);
-            // camHeight is computed but the camera is not raised to it, so the camera can go below
-            // the terrain.
+            // The camera is kept no lower than the terrain under it.
             float camHeight = terrain.GetHeight(camPos.x, camPos.z);
 
             // Camera and look-at point are both 4 units up, so the camera looks at the character's
             // upper body instead of its feet.
-            Core.Scene.GetCamera().SetPosition(camPos.x, camPos.y + 4f, camPos.z);
+            Core.Scene.GetCamera().SetPosition(camPos.x, Math.Max(camPos.y, camHeight) + 4f, camPos.z);
             Core.Scene.GetCamera().SetLookAt(pos.x, pos.y + 4f, pos.z);
 
 
@@ -507,6 +509,7 @@ namespace Bloom
             terrain.Render();
             house.Render();
             player.Render(true);
+            weapon.Render();
             shield.Render();
             cuirass.Render();
             reflectRS.EndRender();
@@ -516,6 +519,7 @@ namespace Bloom
             terrain.Render();
             house.Render();
             player.Render(true);
+            weapon.Render();
             shield.Render();
             cuirass.Render();
             refractRS.EndRender();

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,6 +18,26 @@ namespace Bloom.Tests
             Assert.Contains("Loaded actor", log);
             Assert.DoesNotContain("Not found", log);
             Assert.DoesNotContain("Error", log);
+        }
+
+        [Fact]
+        public void StartsFromAFolderWithNoBinInItsPath()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "BloomWithoutBinFolder");
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(Application.StartupPath, "Bloom.exe"), Path.Combine(folder, "Bloom.exe"), true);
+            File.Copy(Path.Combine(Application.StartupPath, "MTV3D65.dll"), Path.Combine(folder, "MTV3D65.dll"), true);
+            File.Copy(ProgramDriver.SettingsPath, Path.Combine(folder, "Settings.xml"), true);
+
+            Process process = Process.Start(Path.Combine(folder, "Bloom.exe"));
+            // A program that starts waits in its settings dialog; a crash ends it at once.
+            bool ended = process.WaitForExit(3000);
+            if (!ended)
+            {
+                process.Kill();
+            }
+
+            Assert.False(ended);
         }
 
         [Fact]
