@@ -229,7 +229,7 @@ namespace Bloom
         /// </summary>
         private static void InitLandscape()
         {
-            terrain = Core.Scene.CreateLandscape("asdsa");
+            terrain = Core.Scene.CreateLandscape("Terrain");
             terrain.GenerateTerrain(
                 "Maps\\Isle1\\isle1_Height.bmp",
                 CONST_TV_LANDSCAPE_PRECISION.TV_PRECISION_NORMAL,
